@@ -18,6 +18,11 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
         /// </summary>
         private List<HealthReport> healthReports = new List<HealthReport>();
 
+        public override HealthData Run()
+        {
+            return new HealthData { HealthReport = healthReports };
+        }
+
         #region [Health Checks Table Name]
         /// <summary>
         /// Each nested class maps only the columns a check reads from one table. LINQ to SQL binds

@@ -168,10 +168,9 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
             }
 
             itemName = "Unposted Multi-Company Consolidations";
-            // Any status other than "P" counts, including null; in SQL a null GenStatus fails the
-            // != comparison, so such rows are not counted here.
+            // Any status other than "P" counts, including null, which SQL's != alone would drop.
             foreach (var item in (from gen in base.Db.GetTable<TblConsTgtGen>()
-                                  where gen.GenStatus != "P"
+                                  where gen.GenStatus != "P" || gen.GenStatus == null
                                   group gen by gen.Company into g6
                                   select new
                                   {
