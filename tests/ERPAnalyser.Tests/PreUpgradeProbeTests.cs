@@ -18,7 +18,7 @@ namespace Brironix.ERPAnalyser.Tests {
         /// <summary>
         /// Runs one statement on the Erp connection, with values passed as @p0, @p1 and so on.
         /// </summary>
-        static void Sql(string text, params object[] values) {
+        internal static void Sql(string text, params object[] values) {
             var settings = ConfigurationManager.ConnectionStrings["Erp"];
             using (var connection = DbProviderFactories.GetFactory(settings.ProviderName).CreateConnection()) {
                 connection.ConnectionString = settings.ConnectionString;

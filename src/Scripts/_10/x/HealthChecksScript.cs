@@ -18,8 +18,137 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
         /// </summary>
         private List<HealthReport> healthReports = new List<HealthReport>();
 
+        /// <summary>
+        /// Runs every check in the order HealthReportID lists them and seeds one report for each,
+        /// passed when no row fails it. Each check is one Any query, so no row is loaded.
+        /// </summary>
         public override HealthData Run()
         {
+            var checkHeds = Db.GetTable<TblCheckHed>();
+            var parts = Db.GetTable<TblPart>();
+            var partDtls = Db.GetTable<TblPartDtl>();
+            var jobHeads = Db.GetTable<TblJobHead>();
+            var poHeaders = Db.GetTable<TblPOHeader>();
+            var partWhses = Db.GetTable<TblPartWhse>();
+            var rcvDtls = Db.GetTable<TblRcvDtl>();
+            var rcvHeads = Db.GetTable<TblRcvHead>();
+
+            SeedHealthReport(HealthReportID.CheckHed_ClearedCheck_ReportID, GetTableName((int)PreUpgradeTableNames.CheckHed),
+                !checkHeds.Any(check => check.ClearedCheck && check.ClearedDate == null), HealthReportID.CheckHed_ClearedCheck_Desc);
+
+            SeedHealthReport(HealthReportID.CheckHed_BankTotalAmt_ReportID, GetTableName((int)PreUpgradeTableNames.CheckHed),
+                !checkHeds.Any(check => check.BankTotalAmt == null), HealthReportID.CheckHed_BankTotalAmt_Desc);
+
+            // Only a company with a base currency is checked.
+            SeedHealthReport(HealthReportID.FAsset_CurrencyCode_ReportID, GetTableName((int)PreUpgradeTableNames.FAsset),
+                !Db.GetTable<TblFAsset>().Any(asset => Db.GetTable<TblCurrency>().Any(currency => currency.Company == asset.Company
+                    && currency.BaseCurr && currency.CurrencyCode != asset.CurrencyCode)),
+                HealthReportID.FAsset_CurrencyCode_Desc);
+
+            SeedHealthReport(HealthReportID.FiscalYr_FiscalYear_ReportID, GetTableName((int)PreUpgradeTableNames.FiscalYr),
+                !Db.GetTable<TblFiscalYear>().Any(year => year.FiscalYear == 0), HealthReportID.FiscalYr_FiscalYear_Desc);
+
+            SeedHealthReport(HealthReportID.GLPeriodBal_BalanceAcct_ReportID, GetTableName((int)PreUpgradeTableNames.GLPeriodBal),
+                !Db.GetTable<TblGLPeriodBal>().Any(balance => balance.BalanceAcct == ""), HealthReportID.GLPeriodBal_BalanceAcct_Desc);
+
+            SeedHealthReport(HealthReportID.InvcDtl_ProdCode_ReportID, GetTableName((int)PreUpgradeTableNames.InvcDtl),
+                !Db.GetTable<TblInvcDtl>().Any(invoice => invoice.ProdCode != ""
+                    && !Db.GetTable<TblProdGrup>().Any(group => group.Company == invoice.Company && group.ProdCode == invoice.ProdCode)),
+                HealthReportID.InvcDtl_ProdCode_Desc);
+
+            SeedHealthReport(HealthReportID.JobHead_JobClosed_ReportID, GetTableName((int)PreUpgradeTableNames.JobHead),
+                !jobHeads.Any(job => !job.JobClosed && job.WIPCleared), HealthReportID.JobHead_JobClosed_Desc);
+
+            SeedHealthReport(HealthReportID.JobMtl_IUM_ReportID, GetTableName((int)PreUpgradeTableNames.JobMtl),
+                !Db.GetTable<TblJobMtl>().Any(material => material.IUM == "" || material.IUM == null
+                    || material.BaseUOM == "" || material.BaseUOM == null),
+                HealthReportID.JobMtl_IUM_Desc);
+
+            SeedHealthReport(HealthReportID.OrderDtl_OrderDtl_ReportID, GetTableName((int)PreUpgradeTableNames.OrderDtl),
+                !Db.GetTable<TblOrderDtl>().Any(line => line.IUM == "" || line.IUM == null || line.SalesUM == "" || line.SalesUM == null),
+                HealthReportID.OrderDtl_OrderDtl_Desc);
+
+            SeedHealthReport(HealthReportID.Part_PartNum_ReportID, GetTableName((int)PreUpgradeTableNames.Part),
+                !parts.Any(part => part.PartNum != "" && (part.PartNum.StartsWith(" ") || part.PartNum.EndsWith(" "))),
+                HealthReportID.Part_PartNum_Desc);
+
+            SeedHealthReport(HealthReportID.PartCOPart_PartNum_ReportID, GetTableName((int)PreUpgradeTableNames.PartCOPart),
+                !Db.GetTable<TblPartCOPart>().Any(coPart => parts.Any(part => part.Company == coPart.Company && part.PartNum == coPart.PartNum
+                    && (part.IUM != coPart.IUM || part.PartDescription != coPart.PartDescription))),
+                HealthReportID.PartCOPart_PartNum_Desc);
+
+            SeedHealthReport(HealthReportID.PartDtl_JobNum_ReportID, GetTableName((int)PreUpgradeTableNames.PartDtl),
+                !partDtls.Any(detail => (detail.JobNum != "" || (detail.SourceFile == "JH" && detail.JobNum == ""))
+                    && !jobHeads.Any(job => job.Company == detail.Company && job.JobNum == detail.JobNum)),
+                HealthReportID.PartDtl_JobNum_Desc);
+
+            SeedHealthReport(HealthReportID.PartDtl_OrderNum_ReportID, GetTableName((int)PreUpgradeTableNames.PartDtl),
+                !partDtls.Any(detail => detail.OrderNum > 0 && !Db.GetTable<TblOrderRel>().Any(release => release.Company == detail.Company
+                    && release.OrderNum == detail.OrderNum && release.OrderLine == detail.OrderLine && release.OrderRelNum == detail.OrderRelNum)),
+                HealthReportID.PartDtl_OrderNum_Desc);
+
+            SeedHealthReport(HealthReportID.PartDtl_PONum_ReportID, GetTableName((int)PreUpgradeTableNames.PartDtl),
+                !partDtls.Any(detail => detail.PONum > 0 && !poHeaders.Any(po => po.Company == detail.Company && po.PONum == detail.PONum)),
+                HealthReportID.PartDtl_PONum_Desc);
+
+            SeedHealthReport(HealthReportID.PartDtl_TFLineNum_ReportID, GetTableName((int)PreUpgradeTableNames.PartDtl),
+                !partDtls.Any(detail => detail.TFOrdLine != 0 && !Db.GetTable<TblTFOrdDtl>().Any(order => order.OpenLine
+                    && order.Company == detail.Company && order.TFLineNum == detail.TFLineNum && order.TFOrdLine == detail.TFOrdLine)),
+                HealthReportID.PartDtl_TFLineNum_Desc);
+
+            SeedHealthReport(HealthReportID.PartQty_PartNum_ReportID, GetTableName((int)PreUpgradeTableNames.PartQty),
+                !Db.GetTable<TblPartQty>().Any(quantity => !parts.Any(part => part.Company == quantity.Company && part.PartNum == quantity.PartNum)),
+                HealthReportID.PartQty_PartNum_Desc);
+
+            SeedHealthReport(HealthReportID.PartTran_TranDate_ReportID, GetTableName((int)PreUpgradeTableNames.PartTran),
+                !Db.GetTable<TblPartTran>().Any(transaction => transaction.TranDate == null), HealthReportID.PartTran_TranDate_Desc);
+
+            SeedHealthReport(HealthReportID.PartWhse_KBCode_ReportID, GetTableName((int)PreUpgradeTableNames.PartWhse),
+                !partWhses.Any(warehouse => warehouse.KBCode == null), HealthReportID.PartWhse_KBCode_Desc);
+
+            SeedHealthReport(HealthReportID.PartWhse_WarehouseCode_ReportID, GetTableName((int)PreUpgradeTableNames.PartWhse),
+                !partWhses.Any(warehouse => warehouse.WarehouseCode == "" && warehouse.OnHandQty == 0 && warehouse.AllocatedQty == 0),
+                HealthReportID.PartWhse_WarehouseCode_Desc);
+
+            SeedHealthReport(HealthReportID.PlantTran_TranType_ReportID, GetTableName((int)PreUpgradeTableNames.PlantTran),
+                !Db.GetTable<TblPlantTran>().Any(transaction => transaction.TranType == "TO"
+                    && !Db.GetTable<TblTFShipDtl>().Any(ship => ship.Company == transaction.Company && ship.PackNum == transaction.PackNum
+                        && ship.PartNum == transaction.PartNum && ship.TFOrdLine == transaction.TFOrdLine && ship.TFOrdNum == transaction.TFOrdNum)),
+                HealthReportID.PlantTran_TranType_Desc);
+
+            SeedHealthReport(HealthReportID.RcvDtl_PONum_ReportID, GetTableName((int)PreUpgradeTableNames.RcvDtl),
+                !rcvDtls.Any(receipt => rcvHeads.Any(head => head.Company == receipt.Company && head.PackSlip == receipt.PackSlip
+                    && head.PurPoint == receipt.PurPoint && head.VendorNum == receipt.VendorNum && head.POType != receipt.POType)),
+                HealthReportID.RcvDtl_PONum_Desc);
+
+            SeedHealthReport(HealthReportID.RcvHead_PONum_ReportID, GetTableName((int)PreUpgradeTableNames.RcvHead),
+                !rcvHeads.Any(head => poHeaders.Any(po => po.Company == head.Company && po.PONum == head.PONum && po.POType != head.POType)),
+                HealthReportID.RcvHead_PONum_Desc);
+
+            SeedHealthReport(HealthReportID.RcvDtl_ReceiptDate_ReportID, GetTableName((int)PreUpgradeTableNames.RcvDtl),
+                !rcvDtls.Any(receipt => receipt.ReceiptDate == null && rcvHeads.Any(head => head.Company == receipt.Company
+                    && head.PackSlip == receipt.PackSlip && head.PurPoint == receipt.PurPoint && head.VendorNum == receipt.VendorNum)),
+                HealthReportID.RcvDtl_ReceiptDate_Desc);
+
+            SeedHealthReport(HealthReportID.UOMConv_UOMCode_ReportID, GetTableName((int)PreUpgradeTableNames.UOMConv),
+                !Db.GetTable<TblUOMConv>().Any(conversion => conversion.UOMCode == null), HealthReportID.UOMConv_UOMCode_Desc);
+
+            SeedHealthReport(HealthReportID.Company_ReportID, GetTableName((int)PreUpgradeTableNames.Company),
+                !Db.GetTable<TblCompany>().Any(company => company.Company.Contains(" ")), HealthReportID.Company_Desc);
+
+            // A bin's quantities must match the allocations on it; a bin with none must hold 0.
+            SeedHealthReport(HealthReportID.PartBin_ReportID, GetTableName((int)PreUpgradeTableNames.PartBin),
+                !(from bin in Db.GetTable<TblPartBin>()
+                  let allocs = Db.GetTable<TblPartAlloc>().Where(alloc => alloc.Company == bin.Company && alloc.BinNum == bin.BinNum && alloc.DimCode == bin.DimCode
+                      && alloc.LotNum == bin.LotNum && alloc.PartNum == bin.PartNum && alloc.WarehouseCode == bin.WarehouseCode)
+                  let allocated = allocs.Sum(alloc => (decimal?)alloc.AllocatedQty) ?? 0
+                  where bin.AllocatedQty != allocated
+                      || bin.JobAllocatedQty + bin.SalesAllocatedQty + bin.TFOrdAllocatedQty != allocated
+                      || bin.JobPickingQty + bin.SalesPickingQty + bin.TFOrdPickingQty != (allocs.Sum(alloc => (decimal?)alloc.PickingQty) ?? 0)
+                      || bin.JobPickedQty + bin.SalesPickedQty + bin.TFOrdPickedQty != (allocs.Sum(alloc => (decimal?)alloc.PickedQty) ?? 0)
+                  select bin).Any(),
+                HealthReportID.PartBin_Desc);
+
             return new HealthData { HealthReport = healthReports };
         }
 
@@ -506,12 +635,7 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
             public const string PartCOPart_PartNum_Desc = "Search PartCOPart based on Part using primary key where company is Part.company and partnum is Part.partnum.  Filter by ium <> part.ium or partdescription <> part.partdescription.  Update PartCOPart and set ium to part.ium and partdescription";
 
             public const string PartDtl_JobNum_ReportID = "Delete partdtl if not found on JobHead where jobnum <> \"\" or (sourcefile = \"JH \" and jobnum = \"\")";
-            /// <summary>
-            /// This description is the same text as PartCOPart_PartNum_Desc, so it does not
-            /// describe the PartDtl JobNum check. It is kept exactly as written because the stored
-            /// strings are used as they stand.
-            /// </summary>
-            public const string PartDtl_JobNum_Desc = "Search PartCOPart based on Part using primary key where company is Part.company and partnum is Part.partnum.  Filter by ium <> part.ium or partdescription <> part.partdescription.  Update PartCOPart and set ium to part.ium and partdescription";
+            public const string PartDtl_JobNum_Desc = "Search partdtl based on Company using primary key where company is Company.company.  Filter by jobnum <> \"\" or (sourcefile = \"JH\" and jobnum = \"\").  Search jobhead for partdtl.company and partdtl.jobnum. If not found then delete partdtl.";
 
             public const string PartDtl_OrderNum_ReportID = "Delete partdtl if not found on orderrel where ordernum > 0";
             public const string PartDtl_OrderNum_Desc = "Search partdtl based on Company using primary key where company is Company.company.  Filter by ordernum > 0.  Search orderrel for partdtl.company, partdtl.ordernum, partdtl.orderline and partdtl.orderrelnum. If not found then delete partdtl";
