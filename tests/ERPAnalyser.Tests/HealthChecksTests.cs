@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Brironix.ERPAnalyser.Core;
 using Brironix.ERPAnalyser.Probe;
-using Brironix.ERPAnalyser.Schema;
 using Xunit;
 using HealthReportID = Brironix.ERPAnalyser.Probe.Scripts._10.x.HealthChecksScript.HealthReportID;
 
@@ -20,12 +19,6 @@ namespace Brironix.ERPAnalyser.Tests {
             "PartTran", "PartWhse", "PlantTran", "TFShipDtl", "RcvDtl", "POHeader", "RcvHead", "UOMConv", "Company"
         };
 
-        static void Clear() {
-            foreach (var table in HealthTables) {
-                PreUpgradeProbeTests.Sql("DELETE FROM Erp." + table);
-            }
-        }
-
         /// <summary>
         /// Inserts one row into table, with values for the columns listed, in that order.
         /// </summary>
@@ -36,10 +29,8 @@ namespace Brironix.ERPAnalyser.Tests {
 
         [Fact]
         public void ReportsTheFailedHealthChecks() {
-            Clear();
-            var report = new ReportAnalysis();
-            new PreUpgradeProbe().Run(report);
-            Assert.Empty(report.Other.HealthChecks);
+            PreUpgradeProbeTests.ClearTables(HealthTables);
+            Assert.Empty(PreUpgradeProbeTests.RunProbe().Other.HealthChecks);
 
             Insert("FiscalYr", "Company, FiscalYear", "EPIC01", 0);
             Insert("FiscalYr", "Company, FiscalYear", "EPIC01", 2026);
@@ -48,8 +39,7 @@ namespace Brironix.ERPAnalyser.Tests {
             Insert("PartDtl", "Company, JobNum", "EPIC01", "J2");
             Insert("JobHead", "Company, JobNum", "EPIC01", "J2");
 
-            report = new ReportAnalysis();
-            new PreUpgradeProbe().Run(report);
+            var report = PreUpgradeProbeTests.RunProbe();
             var expected = new[] {
                 HealthReportID.FiscalYr_FiscalYear_ReportID + "|FiscalYr|" + HealthReportID.FiscalYr_FiscalYear_Desc,
                 HealthReportID.PartDtl_JobNum_ReportID + "|PartDtl|" + HealthReportID.PartDtl_JobNum_Desc,
@@ -145,7 +135,7 @@ namespace Brironix.ERPAnalyser.Tests {
 
             foreach (var check in cases) {
                 foreach (var ok in new[] { false, true }) {
-                    Clear();
+                    PreUpgradeProbeTests.ClearTables(HealthTables);
                     check.Rows(ok);
                     var reports = Utils.RunProbeScript<HealthData>("HealthChecks").HealthReport;
                     Assert.Equal(Enumerable.Range(1, 26), reports.Select(report => report.CheckID));

@@ -36,7 +36,16 @@ namespace Brironix.ERPAnalyser.Tests {
             }
         }
 
-        static ReportAnalysis RunProbe() {
+        /// <summary>
+        /// Deletes every row of the tables named.
+        /// </summary>
+        internal static void ClearTables(string[] tables) {
+            foreach (var table in tables) {
+                Sql("DELETE FROM Erp." + table);
+            }
+        }
+
+        internal static ReportAnalysis RunProbe() {
             var report = new ReportAnalysis();
             new PreUpgradeProbe().Run(report);
             return report;
@@ -44,9 +53,7 @@ namespace Brironix.ERPAnalyser.Tests {
 
         [Fact]
         public void CountsUnpostedWorkPerCompanyAndCategory() {
-            foreach (var table in GroupTables) {
-                Sql("DELETE FROM Erp." + table);
-            }
+            ClearTables(GroupTables);
             Assert.Empty(RunProbe().Other.PreUpgrade);
 
             foreach (var company in new[] { "EPIC01", "EPIC01", "EPIC02" }) {
