@@ -29,11 +29,11 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
             // No posted filter here or in the other group tables: every row present in the table
             // is counted as unposted work for its company.
             foreach (var item in (from invoice in Db.GetTable<TblInvcGrp>()
-                                  group invoice by invoice.Company into group1
+                                  group invoice by invoice.Company into companyGroup
                                   select new
                                   {
-                                      Count = group1.Count(),
-                                      Company = group1.Key
+                                      Count = companyGroup.Count(),
+                                      Company = companyGroup.Key
                                   }).ToList())
             {
                 var pu = new PreUpgrade();
@@ -46,11 +46,11 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
 
             itemName = "Unposted AR Cash Receipt Groups";
             foreach (var item in (from cash in base.Db.GetTable<TblCashGrp>()
-                                  group cash by cash.Company into g
+                                  group cash by cash.Company into companyGroup
                                   select new
                                   {
-                                      Count = g.Count(),
-                                      Company = g.Key
+                                      Count = companyGroup.Count(),
+                                      Company = companyGroup.Key
                                   }).ToList())
             {
                 var pu = new PreUpgrade();
@@ -63,11 +63,11 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
 
             itemName = "Unposted AP Invoice Groups";
             foreach (var item in (from invGrp in base.Db.GetTable<TblAPInvGrp>()
-                                  group invGrp by invGrp.Company into g1
+                                  group invGrp by invGrp.Company into companyGroup
                                   select new
                                   {
-                                      Count = g1.Count(),
-                                      Company = g1.Key
+                                      Count = companyGroup.Count(),
+                                      Company = companyGroup.Key
                                   }).ToList())
             {
                 var pu = new PreUpgrade();
@@ -80,11 +80,11 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
 
             itemName = "Unposted AP Payment Groups";
             foreach (var item in (from apChkGrp in base.Db.GetTable<TblAPChkGrp>()
-                                  group apChkGrp by apChkGrp.Company into g2
+                                  group apChkGrp by apChkGrp.Company into companyGroup
                                   select new
                                   {
-                                      Count = g2.Count(),
-                                      Company = g2.Key
+                                      Count = companyGroup.Count(),
+                                      Company = companyGroup.Key
                                   }).ToList())
             {
                 var pu = new PreUpgrade();
@@ -101,11 +101,11 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
             itemName = "Unposted Bank Reconciliation Statements";
             foreach (var item in (from cash in base.Db.GetTable<TblCashBHed>()
                                   where cash.Posted == false
-                                  group cash by cash.Company into g3
+                                  group cash by cash.Company into companyGroup
                                   select new
                                   {
-                                      Count = g3.Count(),
-                                      Company = g3.Key
+                                      Count = companyGroup.Count(),
+                                      Company = companyGroup.Key
                                   }).ToList())
             {
                 var pu = new PreUpgrade();
@@ -118,11 +118,11 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
 
             itemName = "Unposted GL Journal Groups";
             foreach (var item in (from glJrnGrp in base.Db.GetTable<TblGLJrnGrp>()
-                                  group glJrnGrp by glJrnGrp.Company into g4
+                                  group glJrnGrp by glJrnGrp.Company into companyGroup
                                   select new
                                   {
-                                      Count = g4.Count(),
-                                      Company = g4.Key
+                                      Count = companyGroup.Count(),
+                                      Company = companyGroup.Key
                                   }).ToList())
             {
                 var pu = new PreUpgrade();
@@ -135,11 +135,11 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
 
             itemName = "Unposted Payroll Check Group";
             foreach (var item in (from prChkGrp in base.Db.GetTable<TblPRChkGrp>()
-                                  group prChkGrp by prChkGrp.Company into group1                                 
+                                  group prChkGrp by prChkGrp.Company into companyGroup                                 
                                   select new
                                   {
-                                      Count = group1.Count(),
-                                      Company = group1.Key
+                                      Count = companyGroup.Count(),
+                                      Company = companyGroup.Key
                                   }).ToList())
             {
                 var pu = new PreUpgrade();
@@ -152,11 +152,11 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
 
             itemName = "Unposted Review Journals";
             foreach (var item in (from jrnl in base.Db.GetTable<TblRvJrn>()                                  
-                                  group jrnl by jrnl.Company into g5
+                                  group jrnl by jrnl.Company into companyGroup
                                   select new
                                   {
-                                      Count = g5.Count(),
-                                      Company = g5.Key
+                                      Count = companyGroup.Count(),
+                                      Company = companyGroup.Key
                                   }).ToList())
             {
                 var pu = new PreUpgrade();
@@ -171,11 +171,11 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
             // Any status other than "P" counts, including null, which SQL's != alone would drop.
             foreach (var item in (from gen in base.Db.GetTable<TblConsTgtGen>()
                                   where gen.GenStatus != "P" || gen.GenStatus == null
-                                  group gen by gen.Company into g6
+                                  group gen by gen.Company into companyGroup
                                   select new
                                   {
-                                      Count = g6.Count(),
-                                      Company = g6.Key
+                                      Count = companyGroup.Count(),
+                                      Company = companyGroup.Key
                                   }).ToList())
             {
                 var pu = new PreUpgrade();
