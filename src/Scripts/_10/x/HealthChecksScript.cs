@@ -8,7 +8,7 @@ using Brironix.ERPAnalyser.Schema;
 
 namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
 {
-    [Brironix.ERPAnalyser.Core.ProbeScript("HealthChecks")]
+    [ProbeScript("HealthChecks")]
     public class HealthChecksScript : ProbeScript<HealthData>
     {
         /// <summary>

@@ -45,7 +45,7 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
             }
 
             itemName = "Unposted AR Cash Receipt Groups";
-            foreach (var item in (from cash in base.Db.GetTable<TblCashGrp>()
+            foreach (var item in (from cash in Db.GetTable<TblCashGrp>()
                                   group cash by cash.Company into companyGroup
                                   select new
                                   {
@@ -62,7 +62,7 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
             }
 
             itemName = "Unposted AP Invoice Groups";
-            foreach (var item in (from invGrp in base.Db.GetTable<TblAPInvGrp>()
+            foreach (var item in (from invGrp in Db.GetTable<TblAPInvGrp>()
                                   group invGrp by invGrp.Company into companyGroup
                                   select new
                                   {
@@ -79,7 +79,7 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
             }
 
             itemName = "Unposted AP Payment Groups";
-            foreach (var item in (from apChkGrp in base.Db.GetTable<TblAPChkGrp>()
+            foreach (var item in (from apChkGrp in Db.GetTable<TblAPChkGrp>()
                                   group apChkGrp by apChkGrp.Company into companyGroup
                                   select new
                                   {
@@ -99,7 +99,7 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
             // false is counted, so a statement that has been posted drops out of the report
             // entirely.
             itemName = "Unposted Bank Reconciliation Statements";
-            foreach (var item in (from cash in base.Db.GetTable<TblCashBHed>()
+            foreach (var item in (from cash in Db.GetTable<TblCashBHed>()
                                   where cash.Posted == false
                                   group cash by cash.Company into companyGroup
                                   select new
@@ -117,7 +117,7 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
             }
 
             itemName = "Unposted GL Journal Groups";
-            foreach (var item in (from glJrnGrp in base.Db.GetTable<TblGLJrnGrp>()
+            foreach (var item in (from glJrnGrp in Db.GetTable<TblGLJrnGrp>()
                                   group glJrnGrp by glJrnGrp.Company into companyGroup
                                   select new
                                   {
@@ -134,7 +134,7 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
             }
 
             itemName = "Unposted Payroll Check Group";
-            foreach (var item in (from prChkGrp in base.Db.GetTable<TblPRChkGrp>()
+            foreach (var item in (from prChkGrp in Db.GetTable<TblPRChkGrp>()
                                   group prChkGrp by prChkGrp.Company into companyGroup                                 
                                   select new
                                   {
@@ -151,7 +151,7 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
             }
 
             itemName = "Unposted Review Journals";
-            foreach (var item in (from jrnl in base.Db.GetTable<TblRvJrn>()                                  
+            foreach (var item in (from jrnl in Db.GetTable<TblRvJrn>()                                  
                                   group jrnl by jrnl.Company into companyGroup
                                   select new
                                   {
@@ -169,7 +169,7 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
 
             itemName = "Unposted Multi-Company Consolidations";
             // Any status other than "P" counts, including null, which SQL's != alone would drop.
-            foreach (var item in (from gen in base.Db.GetTable<TblConsTgtGen>()
+            foreach (var item in (from gen in Db.GetTable<TblConsTgtGen>()
                                   where gen.GenStatus != "P" || gen.GenStatus == null
                                   group gen by gen.Company into companyGroup
                                   select new
