@@ -73,7 +73,7 @@ namespace Brironix.ERPAnalyser.Tests {
                 }),
                 (HealthReportID.JobHead_JobClosed_ReportID, ok => Insert("JobHead", "Company, JobNum, JobClosed, WIPCleared", "EPIC01", "J1", ok, true)),
                 (HealthReportID.JobMtl_IUM_ReportID, ok => Insert("JobMtl", "Company, IUM, BaseUOM", "EPIC01", "EA", ok ? "EA" : null)),
-                (HealthReportID.OrderDtl_OrderDtl_ReportID, ok => Insert("OrderDtl", "Company, IUM, SalesUM", "EPIC01", ok ? "EA" : "", "EA")),
+                (HealthReportID.OrderDtl_IUM_ReportID, ok => Insert("OrderDtl", "Company, IUM, SalesUM", "EPIC01", ok ? "EA" : "", "EA")),
                 (HealthReportID.Part_PartNum_ReportID, ok => Insert("Part", "Company, PartNum", "EPIC01", ok ? "P 1" : "P1 ")),
                 (HealthReportID.PartCOPart_PartNum_ReportID, ok => {
                     Insert("Part", "Company, PartNum, IUM, PartDescription", "EPIC01", "P1", "EA", "Bolt");

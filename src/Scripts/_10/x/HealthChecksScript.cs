@@ -64,9 +64,9 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
                     || material.BaseUOM == "" || material.BaseUOM == null),
                 HealthReportID.JobMtl_IUM_Desc);
 
-            SeedHealthReport(HealthReportID.OrderDtl_OrderDtl_ReportID, GetTableName((int)PreUpgradeTableNames.OrderDtl),
+            SeedHealthReport(HealthReportID.OrderDtl_IUM_ReportID, GetTableName((int)PreUpgradeTableNames.OrderDtl),
                 !Db.GetTable<TblOrderDtl>().Any(line => line.IUM == "" || line.IUM == null || line.SalesUM == "" || line.SalesUM == null),
-                HealthReportID.OrderDtl_OrderDtl_Desc);
+                HealthReportID.OrderDtl_IUM_Desc);
 
             SeedHealthReport(HealthReportID.Part_PartNum_ReportID, GetTableName((int)PreUpgradeTableNames.Part),
                 !parts.Any(part => part.PartNum != "" && (part.PartNum.StartsWith(" ") || part.PartNum.EndsWith(" "))),
@@ -621,8 +621,8 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
             public const string JobMtl_IUM_ReportID = "Update JobMtl where ium null and baseuom null";
             public const string JobMtl_IUM_Desc = "Search JobMtl based on Company using primary key where company is Company.company.  Filter by ium = \"\" or BaseUOM = \"\". update JobMtl and set baseuom to script value and ium to script value.";
 
-            public const string OrderDtl_OrderDtl_ReportID = "Update Orderdtl where ium = \"\" or SalesUM = \"\"";
-            public const string OrderDtl_OrderDtl_Desc = "Search Orderdtl based on Company using primary key where company is Company.company.  Filter by ium = \"\" or SalesUM = \"\".  Update Orderdtl and set ium to script value and salesum to script value.";
+            public const string OrderDtl_IUM_ReportID = "Update Orderdtl where ium = \"\" or SalesUM = \"\"";
+            public const string OrderDtl_IUM_Desc = "Search Orderdtl based on Company using primary key where company is Company.company.  Filter by ium = \"\" or SalesUM = \"\".  Update Orderdtl and set ium to script value and salesum to script value.";
 
             public const string Part_PartNum_ReportID = "Update Part set partnum to script value";
             public const string Part_PartNum_Desc = "Search Part based on Company using primary key where company is Company.company.  Filter by partnum <> \"\". update Part and set partnum to script value.";
