@@ -702,12 +702,12 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
 
             healthReports.Add(report);
         }
-        public string GetTableName(int fieldName)
+        public string GetTableName(int tableNumber)
         {
-            // fieldName is read as the numeric value of a PreUpgradeTableNames member, so 0 gives
+            // tableNumber is read as the numeric value of a PreUpgradeTableNames member, so 0 gives
             // "CheckHed" and 19 gives "OrderDtl". Enum.GetName returns null for a value with no
             // member, such as 20 or -1, and the ToString call then throws NullReferenceException.
-            return Enum.GetName(typeof(PreUpgradeTableNames), fieldName).ToString();
+            return Enum.GetName(typeof(PreUpgradeTableNames), tableNumber).ToString();
         }
         #endregion
     }
