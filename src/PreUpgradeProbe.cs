@@ -34,12 +34,11 @@ namespace Brironix.ERPAnalyser.Probe {
             }
 
             foreach (var src in results.PreUpgrade) {
-                var dest = new Schema.PreUpgrade() {
+                preUpgrades.Add(new Schema.PreUpgrade() {
                     Company = src.Company,
                     Name = src.Name,
                     RecordCount = src.RecordCount
-                };
-                preUpgrades.Add(dest);
+                });
             }
 
             reportAnalysis.Other.PreUpgrade.AddRange(preUpgrades);
