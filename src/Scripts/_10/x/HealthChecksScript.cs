@@ -13,7 +13,7 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
     {
         /// <summary>
         /// This list holds every finding recorded by this script instance. SeedHealthReport is the
-        /// only code shown that adds to it, and CheckID values are derived from what it already
+        /// only code that adds to it, and CheckID values are derived from what it already
         /// contains.
         /// </summary>
         private List<HealthReport> healthReports = new List<HealthReport>();
